@@ -41,6 +41,7 @@ public class AnimatedText : MonoBehaviour {
 		{
 			print ("time");
 			check=false;
+			StartCoroutine("ClearingScreen");
 		}
 	}
 }    
