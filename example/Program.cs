@@ -72,6 +72,7 @@ static class Program {
 		Say($"closed: panel {pause.mission_panel.activeSelf}");
 		Walk(car.transform, 80, 40, 15);
 		Say($"car by at 15: pedestrian {pedestrian.activeSelf}, ragdoll {ragdoll.activeSelf} at {ragdoll.transform.position}");
+		Host.Step(0.01f);
 		Say($"car at {car.transform.position} {car.transform.eulerAngles}, minimap at {minimap.position} {minimap.eulerAngles}");
 
 		string EnemyState() => $"enemy at {enemy.transform.position}, speed {agent.speed}, {new[] { "Idle", "Run", "Fire" }.FirstOrDefault(s => anim.GetCurrentAnimatorStateInfo(0).IsName(s))}";
