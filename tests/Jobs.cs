@@ -84,7 +84,7 @@ public class Jobs {
 		Host.Run(1.5f);
 		Assert.True(Is(enemy, "Idle") && !agent.enabled);
 		Host.Run(3);
-		Assert.True(agent.enabled);
+		Assert.True(agent.enabled && !Is(enemy, "Idle"));
 		Assert.Equal(b.position, agent.destination);
 		Host.Run(5.5f);
 		Assert.Equal(a.position, agent.destination);
@@ -92,11 +92,11 @@ public class Jobs {
 
 	[Fact]
 	public void AlertedEnemyFiresWithinTwentyAndChasesAtFourBeyond() {
-		var enemy = Enemy(15, 0, WalkPoint(0, 50));
+		var enemy = Enemy(30, 0, WalkPoint(0.5f, 0));
 		var agent = enemy.GetComponent<NavMeshAgent>();
 		Host.Step(0.01f);
 		enemy.AlertEnemy();
-		Host.Step(0.01f);
+		Host.Run(4);
 		Assert.True(Is(enemy, "Fire") && agent.speed == 0);
 		enemy.chr.transform.position = new Vector3(40, 0, 0);
 		Host.Step(0.01f);
@@ -125,7 +125,7 @@ public class Jobs {
 			Assert.False(enemy.blood.enabled || bullet.gameObject);
 		}
 		Assert.DoesNotContain(0, seen);
-		Assert.All(enemy.GetComponent<AudioSource>().played, p => Assert.Equal(("Shoot", 0.5f), (p.clip.name, p.volume)));
+		Assert.Equal(Enumerable.Repeat(("Shoot", 0.5f), 20), enemy.GetComponent<AudioSource>().played.Select(p => (p.clip.name, p.volume)));
 	}
 
 	[Fact]
@@ -134,8 +134,10 @@ public class Jobs {
 		var agent = enemy.GetComponent<NavMeshAgent>();
 		Host.Step(0.01f);
 		enemy.AlertEnemy();
+		enemy.FireBullet();
 		enemy.EnemyHit();
 		Host.Run(4);
+		Assert.Equal(0.5f, agent.destination.x);
 		Assert.False(agent.enabled || enemy.GetComponent<Animator>().enabled || enemy.gameObject.GetComponentInChildren<SpriteRenderer>().enabled);
 		var last = enemy.GetComponent<AudioSource>().played.Last();
 		Assert.Equal(("EnemyDie", 1f), (last.clip.name, last.volume));
