@@ -121,7 +121,7 @@ public class Enemy : MonoBehaviour
             Debug.Log("in walk1");
 
             //if enemy is not firinng ot running
-            if (!EnemyAnim.GetCurrentAnimatorStateInfo(0).IsName("Fire") || !EnemyAnim.GetCurrentAnimatorStateInfo(0).IsName("Run"))
+            if (!EnemyAnim.GetCurrentAnimatorStateInfo(0).IsName("Fire") && !EnemyAnim.GetCurrentAnimatorStateInfo(0).IsName("Run"))
             {
                 //stop it for 3 sec
                 StartCoroutine("StopAndMOveToNextPoint");
