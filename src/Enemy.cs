@@ -35,7 +35,7 @@ public class Enemy : MonoBehaviour
     //Play Shoot sound
     public AudioClip Shoot;
 
-    public Invector.CharacterController.vCharacter chr;   
+    public vCharacter chr;   
 
     //blood overlay shown when player is hit
     public Image blood;
@@ -171,13 +171,13 @@ public class Enemy : MonoBehaviour
         //stop current walkpoint coroutine
         StopCoroutine("StopAndMOveToNextPoint");
         Debug.Log("enemyhit");
-        //dont follow playe    r
+        //dont follow player
         FollowPlayer = false;
         //disable animation
         EnemyAnim.enabled = false;
 
 
-        //play die sound\
+        //play die sound
         GetComponent<AudioSource>().volume = 1;
         // PlayOneShot is scaled by the source volume, so it is raised to full for death and
         // lowered to half for shots.
