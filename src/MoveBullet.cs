@@ -17,7 +17,6 @@ public class MoveBullet : MonoBehaviour {
 		if(other.name.Equals("Trigger"))
 		{
 			GetComponent<BoxCollider>().enabled = false;
-			float rand = Random.value;
 		}
 	}
 
